@@ -1,4 +1,3 @@
-using ClientCMS.Common.Models;
 using ClientCMS.Data.Models.POCO;
 using System;
 
