@@ -159,7 +159,7 @@ namespace ClientCMS.Business.Backend.Pages
             var result = false;
             try
             {
-                var page = Context.Pages.FirstOrDefault(p => p.Id == pageViewModel.Id);
+                var page = Context.Pages.Include(p => p.Translations).FirstOrDefault(p => p.Id == pageViewModel.Id);
 
                 if (page.Update(pageViewModel))
                 {
@@ -173,16 +173,16 @@ namespace ClientCMS.Business.Backend.Pages
 
                     page.Parent = pageViewModel.ParentId != null ? Context.Pages.FirstOrDefault(m => m.Id == pageViewModel.ParentId) : null;
 
-                    // page.Translations is not loaded by the query above, so this relies on it
-                    // being non-null on the entity.
+                    // page.Translations is loaded by the query above, so a page that has
+                    // translations stays multilingual.
                     page.IsMultilingual = (pageViewModel.ParentId != null && pageViewModel.ParentId != 0) || page.Translations.Count() > 0;
 
                     page.Url = string.IsNullOrWhiteSpace(pageViewModel.Url) ?
                         StringHelper.FriendlyUrl(pageViewModel.Title, page.Language.Name) : pageViewModel.Url;
 
-                    // The duplicate check compares against the submitted Url, not the generated
-                    // page.Url, so a derived URL is never suffixed here.
-                    var pageNameExist = Context.Pages.Where(p => p.Url == pageViewModel.Url && p.Id != pageViewModel.Id && p.LanguageId == pageViewModel.LanguageId).Count();
+                    // The duplicate check compares against page.Url, the submitted or derived URL,
+                    // so as on Add a URL already used in the language is suffixed.
+                    var pageNameExist = Context.Pages.Where(p => p.Url == page.Url && p.Id != pageViewModel.Id && p.LanguageId == pageViewModel.LanguageId).Count();
                     page.Url = pageNameExist == 0 ? page.Url : page.Url + "-" + StringHelper.RandomString(2);
 
                     page.UpdaterId = pageViewModel.UpdaterId;
