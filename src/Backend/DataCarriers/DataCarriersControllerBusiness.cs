@@ -23,7 +23,7 @@ namespace ClientCMS.Business.Backend.DataCarriers
             try
             {
                 Context.Items.AddRange(items);
-                Context.SaveChanges();
+                isSuccess = Context.SaveChanges() > 0;
             }
             catch (Exception ex) { }
 
@@ -76,7 +76,7 @@ namespace ClientCMS.Business.Backend.DataCarriers
             try
             {
                 Context.Items.RemoveRange(items);
-                Context.SaveChanges();
+                isSuccess = Context.SaveChanges() > 0;
             }
             catch (Exception ex) { }
 
@@ -90,7 +90,7 @@ namespace ClientCMS.Business.Backend.DataCarriers
             try
             {
                 Context.SectionDataCarriers.Update(sectionDataCarrier);
-                Context.SaveChanges();
+                isSuccess = Context.SaveChanges() > 0;
             }
             catch (Exception ex) { }
 
@@ -147,7 +147,7 @@ namespace ClientCMS.Business.Backend.DataCarriers
                     SectionDataCarrier.UpdaterId = toggleParamters.UpdaterId;
 
                     Context.SectionDataCarriers.Update(SectionDataCarrier);
-                    Context.SaveChanges();
+                    isSuccess = Context.SaveChanges() > 0;
                 }
 
             }
