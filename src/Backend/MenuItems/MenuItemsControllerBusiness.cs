@@ -38,9 +38,9 @@ namespace ClientCMS.Business.Backend.MenuItems
                                                                          Value = a.Id.ToString(),
                                                                          Text = a.Title
                                                                      }).ToList();
-                // English pages (LanguageId 1) are filtered like the Arabic list except that
-                // DeletedAt is not checked, so deleted English pages can still appear.
+                // English pages (LanguageId 1) are filtered like the Arabic list.
                 menuItemViewModel.SitePageList = Context.Pages.Where(s => s.LanguageId == 1 &&
+                                                                     s.DeletedAt == null &&
                                                                      s.IsHome == false &&
                                                                      s.PublishedAt != null &&
                                                                      s.PublishedAt > DateTime.MinValue).Select(s => new SitePageViewModel
@@ -49,13 +49,14 @@ namespace ClientCMS.Business.Backend.MenuItems
                                                                          PageTitle = s.Title
                                                                      }).ToList();
 
-                // Groups the menu's live published items by their parent. Root items share a
-                // synthetic key with Id 0, so they form one group whose key has no Page or Page_ar
-                // loaded.
+                // Groups the menu's live published items by their parent, in memory. Root items
+                // share one synthetic key with Id 0, so they form one group whose key has no Page
+                // or Page_ar loaded.
+                var rootKey = new MenuItem { Id = 0 };
                 var lst = Context.MenuItems.Include(s => s.Page).
                     Include(s => s.ParentItem).Include(s => s.Page_ar).Where(s => s.MenuId == menuId &&
                                                                           s.DeletedAt == null &&
-                                                                          s.PublishedAt != null).GroupBy(s => s.ParentItem == null ? new MenuItem { Id = 0 } : s.ParentItem).ToList();
+                                                                          s.PublishedAt != null).AsEnumerable().GroupBy(s => s.ParentItem == null ? rootKey : s.ParentItem).ToList();
 
                 foreach (var item in lst)
                 {
@@ -71,8 +72,8 @@ namespace ClientCMS.Business.Backend.MenuItems
                                 ItemOrder = item.Key.ItemOrder,
                                 PageIdI = item.Key.PageId,
                                 PageId_ar = item.Key.PageId_ar,
-                                ArPageTitileI = item.Key.Page_ar.Title,
-                                PageTitleI = item.Key.Page.Title,
+                                ArPageTitileI = item.Key.Page_ar?.Title,
+                                PageTitleI = item.Key.Page?.Title,
                                 ParentItemId = item.Key.ParentItem?.Id
                             },
                             MenuItemList = item.Select(d => new MenuItemObjViewModel
@@ -196,8 +197,9 @@ namespace ClientCMS.Business.Backend.MenuItems
             try
             {
                 // The Updater include must precede Edit because Update attaches the whole loaded
-                // graph, including Page, Page_ar and Updater.
-                menuItem = Context.MenuItems.Include(s => s.Page).Include(a => a.Page_ar).Include(c => c.Updater)
+                // graph, including Page, Page_ar and Updater. ParentItem is loaded so that
+                // UpdateMenuItemOrder can clear it.
+                menuItem = Context.MenuItems.Include(s => s.Page).Include(a => a.Page_ar).Include(c => c.Updater).Include(p => p.ParentItem)
                     .Where(s => s.Id == id && s.DeletedAt == null).FirstOrDefault();
             }
             catch (Exception ex)
