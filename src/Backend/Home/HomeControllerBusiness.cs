@@ -25,10 +25,10 @@ namespace ClientCMS.Business.Backend.Home
             try
             {
                 model = new AdminDashBoardModel();
-                model.PagesCount = Context.Pages.Where(s => s.PublishedAt > null || s.PublishedAt == null).Count();
-                model.ActivePagesCount = Context.Pages.Where(s => s.PublishedAt != null && s.PublishedAt > DateTime.Now && s.DeletedAt == null).Count();
+                model.PagesCount = Context.Pages.Count();
+                model.ActivePagesCount = Context.Pages.Where(s => s.PublishedAt != null && s.PublishedAt <= DateTime.Now && s.DeletedAt == null).Count();
                 model.DeActivePagesCount = Context.Pages.Where(s => s.PublishedAt == null && s.DeletedAt == null).Count();
-                model.DeletedPagesCount = Context.Pages.Where(s => s.DeletedAt != null && s.PublishedAt > null).Count();
+                model.DeletedPagesCount = Context.Pages.Where(s => s.DeletedAt != null).Count();
                 // IsDeleted is numeric here; any value other than 1 counts as a live user.
                 model.UsersCount = Context.User.Where(s => s.IsDeleted != 1).Count();
                 // Role ids 1 and 2 are taken as admin and editor, so AdminUsersCount plus

@@ -163,10 +163,8 @@ namespace ClientCMS.Business.Backend.Jobs
                     job.CreatorId = jobViewModel.CreatorId;
                     job.PostingDate = jobViewModel.PostingDate;
                     job.IsDeleted = jobViewModel.IsDeleted;
-                    // IsPublished and Order are assigned their own values, so this method never
-                    // changes either of them.
-                    job.IsPublished = job.IsPublished;
-                    job.Order = job.Order;
+                    job.IsPublished = jobViewModel.IsPublished;
+                    job.Order = jobViewModel.Order;
                     this.Context.Job.Update(job);
                     isUpdated = this.Context.SaveChanges() > 0;
                 }

@@ -52,16 +52,17 @@ namespace ClientCMS.Business.Backend.RolePermessions
 
                 if (pages != null && pages.Any())
                 {
-                    // The permission list is built from UserPermession entries whose user Id
-                    // equals the role id, not from the RolePermession rows included above.
+                    // The permission list is built from the role's RolePermession rows included
+                    // above, each with its row Id so that Edit finds it.
                     rolePermessions = pages.Select(s => new RolePermessionViewModel()
                     {
                         pageId = s.Id,
                         PageTitle = s.Title,
                         PermessionList =
-                            s.UserPermession.Where(b => b.User != null && b.User.Id == id)
+                            s.RolePermession.Where(b => b.RoleId == id)
                                 .Select(a => new Permessions()
                                 {
+                                    Id = a.Id,
                                     CanAdd = a.CanAdd == 1,
                                     CanShow = a.CanView == 1,
                                     CanEdit = a.CanEdit == 1,
