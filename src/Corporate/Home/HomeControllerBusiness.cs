@@ -39,13 +39,12 @@ namespace ClientCMS.Business.Corporate.Home
             Page _selectedPage=null;
             try
             {
-                // The existence check ignores language, deletion and publishing and compares the
-                // URL before spaces become hyphens, so it can pass while the query below still
-                // yields null.
+                // Stored URLs use hyphens where the request may carry spaces.
+                url = url.Replace(' ', '-');
+                // The existence check ignores language, deletion and publishing, so it can pass
+                // while the query below still yields null.
                 if(PageExist(url))
                 {
-                    // Stored URLs use hyphens where the request may carry spaces.
-                    url = url.Replace(' ', '-');
                     _selectedPage = Context.Pages.Include(p => p.Parent).Include(p=>p.Sections).ThenInclude(_section => _section.SectionType).ThenInclude(_sectionType => _sectionType.SectionTypeFields).ThenInclude(a => a.DataType)
                                     .Include(p => p.MenuItems).ThenInclude(m=>m.ParentItem).ThenInclude(m=>m.Page)
                                     .Include(p => p.MenuItems).ThenInclude(m => m.ParentItem.ParentItem).ThenInclude(m => m.Page)
@@ -90,7 +89,7 @@ namespace ClientCMS.Business.Corporate.Home
                     // With several entries sharing the URL, the join runs in memory against the
                     // page's live sections and keeps the first entry whose section is one of them,
                     // or null if none is.
-                    _itemReturn.Item = _item.Join(_itemReturn.Page.Sections, i => i.Section, s => s, (i, s) => i).FirstOrDefault();
+                    _itemReturn.Item = _item.AsEnumerable().Join(_itemReturn.Page.Sections, i => i.Section, s => s, (i, s) => i).FirstOrDefault();
                 }
             }
             return _itemReturn;
