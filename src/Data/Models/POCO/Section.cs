@@ -15,14 +15,15 @@ namespace ClientCMS.Data.Models.POCO
         }
 
         /// <summary>
-        /// Takes the values that Add does not set itself; a new section gets a UUID of its own.
+        /// Takes the values that Add does not set itself; a section sent without a UUID gets one
+        /// of its own, since the preview tells sections apart by UUID.
         /// </summary>
         public Section(SectionViewModel model) : this()
         {
             Title = model.Title;
             TabTitle = model.TabTitle;
             UseAsHeader = model.UseAsHeader;
-            UUID = Guid.NewGuid();
+            UUID = model.UUID == Guid.Empty ? Guid.NewGuid() : model.UUID;
         }
 
         public int Id { get; set; }
