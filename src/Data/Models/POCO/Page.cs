@@ -37,7 +37,6 @@ namespace ClientCMS.Data.Models.POCO
         public int? UpdaterId { get; set; }
         public User Updater { get; set; }
         public DateTime CreatedAt { get; set; } = DateTime.Now;
-        public DateTime? UpdatedAt { get; set; }
         public DateTime? PublishedAt { get; set; }
         public DateTime? DeletedAt { get; set; }
         public ICollection<Section> Sections { get; set; }
@@ -49,14 +48,12 @@ namespace ClientCMS.Data.Models.POCO
         public ICollection<UserPermession> UserPermession { get; set; }
 
         /// <summary>
-        /// Copies the title and content, which the caller does not set itself, and stamps the
-        /// update time.
+        /// Copies the title and content, which the caller does not set itself.
         /// </summary>
         public bool Update(PageViewModel model)
         {
             Title = model.Title;
             Content = model.Content;
-            UpdatedAt = DateTime.Now;
             return true;
         }
 

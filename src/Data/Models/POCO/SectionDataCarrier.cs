@@ -26,7 +26,6 @@ namespace ClientCMS.Data.Models.POCO
             Url = carrier.Url;
             CreatorId = carrier.CreatorId;
             UpdaterId = carrier.UpdaterId;
-            CreatedAt = carrier.CreatedAt;
             UpdatedAt = carrier.UpdatedAt;
             PublishedAt = carrier.PublishedAt;
             DeletedAt = carrier.DeletedAt;
@@ -43,7 +42,6 @@ namespace ClientCMS.Data.Models.POCO
         public int? CreatorId { get; set; }
         public User Creator { get; set; }
         public int? UpdaterId { get; set; }
-        public DateTime CreatedAt { get; set; } = DateTime.Now;
         public DateTime? UpdatedAt { get; set; }
         public DateTime? PublishedAt { get; set; }
         public DateTime? DeletedAt { get; set; }
