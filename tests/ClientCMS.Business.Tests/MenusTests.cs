@@ -83,11 +83,17 @@ namespace ClientCMS.Business.Tests
         [Fact]
         public void IsExistIsFalseForADeletedMenu()
         {
-            var menu = SaveMenu();
+            Assert.True(Menus().IsExist(SaveMenu().Id));
+            Assert.False(Menus().IsExist(Save(new Menu { Language = NewLanguage("ar"), DeletedAt = DateTime.Now }).Id));
+        }
 
-            Assert.True(Menus().IsExist(menu.Id));
-            Assert.True(Menus().Delete(menu.Id));
-            Assert.False(Menus().IsExist(menu.Id));
+        [Fact]
+        public void DeleteOnlyStampsTheMenu()
+        {
+            var id = SaveMenu().Id;
+
+            Assert.True(Menus().Delete(id));
+            Assert.False(Menus().Delete(id));
             Assert.NotNull(NewContext().Menus.Single().DeletedAt);
         }
 

@@ -91,25 +91,40 @@ namespace ClientCMS.Business.Tests
         }
 
         [Fact]
-        public void UserNameAndEmailIsExistIgnoreCaseSpacesAndDeletedUsers()
+        public void UserNameIsExistIgnoresCaseSpacesAndDeletedUsers()
         {
             SaveUser();
             SaveUser("Gone", 1);
 
-            Assert.True(Users().UserNameIsExist(" admin"));
-            Assert.True(Users().EmailIsExist("ADMIN@site.com "));
+            Assert.True(Users().UserNameIsExist(" ADMIN"));
             Assert.False(Users().UserNameIsExist("gone"));
+        }
+
+        [Fact]
+        public void EmailIsExistIgnoresCaseSpacesAndDeletedUsers()
+        {
+            SaveUser();
+            SaveUser("Gone", 1);
+
+            Assert.True(Users().EmailIsExist("ADMIN@site.com "));
             Assert.False(Users().EmailIsExist("gone@site.com"));
         }
 
         [Fact]
-        public void UserNameAndEmailIsExistEditSkipTheUserItself()
+        public void UserNameIsExistEditSkipsTheUserItself()
         {
             var id = SaveUser().Id;
 
             Assert.False(Users().UserNameIsExistEdit("admin", id));
-            Assert.False(Users().EmailIsExistEdit("admin@site.com", id));
             Assert.True(Users().UserNameIsExistEdit("admin", id + 1));
+        }
+
+        [Fact]
+        public void EmailIsExistEditSkipsTheUserItself()
+        {
+            var id = SaveUser().Id;
+
+            Assert.False(Users().EmailIsExistEdit("admin@site.com", id));
             Assert.True(Users().EmailIsExistEdit("admin@site.com", id + 1));
         }
 
