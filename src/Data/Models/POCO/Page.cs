@@ -1,7 +1,7 @@
 using ClientCMS.Data.Models.BackOfficeViewModel;
 using System;
-using System.ComponentModel.DataAnnotations.Schema;
 using System.Collections.Generic;
+using System.ComponentModel.DataAnnotations.Schema;
 
 namespace ClientCMS.Data.Models.POCO
 {
