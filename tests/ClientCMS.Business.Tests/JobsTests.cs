@@ -71,17 +71,17 @@ namespace ClientCMS.Business.Tests
         }
 
         [Fact]
-        public void GetJobsGivesOnePageOfMatchesWithTheirTotal()
+        public void GetJobsGivesOnePageOfMatchesIgnoringCaseWithTheirTotal()
         {
             for (var i = 0; i < 4; i++)
             {
-                SaveJob("editor " + i, i);
+                SaveJob("Editor " + i, i);
             }
-            SaveJob("driver", 5);
+            SaveJob("Driver", 5);
 
-            var rows = Jobs().GetJobs(" Editor ", 1, 2);
+            var rows = Jobs().GetJobs(" EDITOR ", 1, 2);
 
-            Assert.Equal(new[] { "editor 1", "editor 2" }, rows.Select(r => r.Title));
+            Assert.Equal(new[] { "Editor 1", "Editor 2" }, rows.Select(r => r.Title));
             Assert.All(rows, r => Assert.Equal(4, r.TotalCount));
         }
 

@@ -130,12 +130,14 @@ namespace ClientCMS.Business.Tests
         public void GetAllPagesGroupsTheItemsUnderTheirParents()
         {
             var menu = SaveMenuWithItems();
+            Save(new MenuItem { MenuId = menu.Id, DisplayName = "C", IsRoot = true, PageId = NewContext().Pages.First().Id, PublishedAt = DateTime.Now });
 
             var model = Items().GetAllPages(menu.Id);
 
             Assert.Equal(new[] { 0, 1 }, model.MenuPageList.Select(g => g.Key.MId).OrderBy(i => i));
             var roots = model.MenuPageList.Single(g => g.Key.MId == 0).MenuItemList;
-            Assert.Equal(new[] { "A", "B" }, roots.Select(i => i.DisplayNameI));
+            Assert.Equal(new[] { "A", "B", "C" }, roots.Select(i => i.DisplayNameI));
+            Assert.Equal(("a", null), (roots[2].PageTitleI, roots[2].ArPageTitileI));
             var child = Assert.Single(model.MenuPageList.Single(g => g.Key.DisplayNameI == "A").MenuItemList);
             Assert.Equal(("A1", "a", "a-ar", true), (child.DisplayNameI, child.PageTitleI, child.ArPageTitileI, child.IsHasChild));
             Assert.Equal("A1a", Assert.Single(child.SubChildList).DisplayNameI);
@@ -218,11 +220,15 @@ namespace ClientCMS.Business.Tests
         }
 
         [Fact]
-        public void GetMenuLoadsTheRootItemsWithThreeLevelsOfChildrenAndPages()
+        public void GetMenuLoadsTheLiveMenusRootItemsWithThreeLevelsOfChildrenAndPages()
         {
+            Menus().Delete(SaveMenu("Gone").Id);
+            Save(new Menu { Title = "Draft", Location = "header", Language = NewLanguage("en") });
             SaveMenuWithItems();
 
             var menu = new MenuBusiness(NewContext()).GetMenu("HEADER", "en");
+
+            Assert.Equal("Main", menu.Title);
 
             var root = menu.MenuItems.Single(i => i.DisplayName == "A");
             var child = Assert.Single(root.ChildItems);

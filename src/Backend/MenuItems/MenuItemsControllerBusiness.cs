@@ -85,8 +85,8 @@ namespace ClientCMS.Business.Backend.MenuItems
                                 ItemOrder = d.ItemOrder,
                                 PageIdI = d.PageId,
                                 PageId_ar = d.PageId_ar,
-                                ArPageTitileI = d.Page_ar.Title,
-                                PageTitleI = d.Page.Title,
+                                ArPageTitileI = d.Page_ar?.Title,
+                                PageTitleI = d.Page?.Title,
                                 IsHasChild = d.ChildItems != null && d.ChildItems.Any(),
                                 ParentItemId = d.ParentItem?.Id
                             }).ToList()
