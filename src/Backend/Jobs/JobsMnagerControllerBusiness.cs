@@ -51,8 +51,8 @@ namespace ClientCMS.Business.Backend.Jobs
                 // The count uses the same filter as the page query, so every row of the page
                 // carries the total of all matches, not just the page size.
                 int jobTotalCount = this.Context.Job.Where(s => s.IsDeleted == false && s.IsExpired == false && (string.IsNullOrWhiteSpace(jobName) || s.Title.ToLower().Contains(jobName.Trim().ToLower()))).Count();
-                // The search term is trimmed and matched against Title ignoring case. Example: start
-                // 20 and size 10 returns matches 21 to 30 by Order.
+                // The search term is trimmed and matched against Title ignoring case. Example:
+                // start 20 and size 10 returns matches 21 to 30 by Order.
                 listGrid = Context.Job.Where(s => s.IsDeleted == false && s.IsExpired == false && (string.IsNullOrWhiteSpace(jobName) || s.Title.ToLower().Contains(jobName.Trim().ToLower()))).OrderBy(s=>s.Order).Skip(jtStartIndex).Take(jtPageSize).Select(s => new JobsViewModelForJT{
                     Id=s.Id,Title=s.Title,PostingDate=s.PostingDate,Location=s.Location,Corporatelevel=s.Corporatelevel,Department=s.Department,IsPublished=s.IsPublished,Order=s.Order,TotalCount=jobTotalCount
                 }).OrderBy(s=>s.Order).ToList();

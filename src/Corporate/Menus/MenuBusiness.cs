@@ -31,8 +31,9 @@ namespace ClientCMS.Business.Corporate.Menus
             try
             {
 
-                // Only a live menu, published and not deleted, is served. Location is matched ignoring
-                // case, while the language code must match exactly. A null location throws and returns null.
+                // Only a live menu, published and not deleted, is served. Location is matched
+                // ignoring case, while the language code must match exactly. A null location
+                // throws and returns null.
                 menu = Context.Menus.Where(e => e.Location.ToLower() == location.ToLower()
                                        && e.Language.Code == language && e.PublishedAt != null && e.DeletedAt == null).Include(m => m.Language).FirstOrDefault();
                 if (menu != null)
