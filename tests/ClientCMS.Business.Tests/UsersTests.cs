@@ -44,7 +44,7 @@ namespace ClientCMS.Business.Tests
         }
 
         [Fact]
-        public void AuthenticateUserRefusesAWrongPasswordAndADeletedUser()
+        public void AuthenticateUserRefusesAWrongPasswordADeletedUserAndAnEmptyName()
         {
             SaveUser();
             SaveUser("Gone", 1);
@@ -52,6 +52,7 @@ namespace ClientCMS.Business.Tests
 
             Assert.Null(account.AuthenticateUser("admin", "secret"));
             Assert.Null(account.AuthenticateUser("gone", Hash));
+            Assert.Null(account.AuthenticateUser(null, Hash));
         }
 
         [Fact]

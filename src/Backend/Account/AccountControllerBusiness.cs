@@ -16,7 +16,7 @@ namespace ClientCMS.Business.Backend.Account
 
         public User AuthenticateUser(string userNameOrEmail, string password)
         {
-            User user = new User();
+            User user = null;
 
             try
             {
