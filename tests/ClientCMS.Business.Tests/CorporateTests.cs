@@ -76,13 +76,17 @@ namespace ClientCMS.Business.Tests
         }
 
         [Fact]
-        public void SingleLeavesOutAnEntryUnderADeletedSection()
+        public void SingleLeavesOutAnEntryUnderADeletedSectionAndAPageOfAnotherLanguageOrUnpublished()
         {
             var section = SavePage("news").Sections.First();
             section.DeletedAt = DateTime.Now;
             Save(section);
 
             Assert.Null(Home().Single("en", "news", "news-entry").Item);
+            Assert.Null(Home().Single("ar", "news", "news-entry").Page);
+            section.Page.PublishedAt = null;
+            Save(section.Page);
+            Assert.Null(Home().Single("en", "news", "news-entry").Page);
         }
 
         [Fact]

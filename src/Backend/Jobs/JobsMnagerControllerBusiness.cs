@@ -107,8 +107,7 @@ namespace ClientCMS.Business.Backend.Jobs
                 Job job = this.Context.Job.Where(s => s.IsDeleted == false && s.Id == id).FirstOrDefault();
                 if (job != null)
                 {
-                    // PostingDate here is set to the current time, not the stored one; Update then
-                    // writes back whatever PostingDate the caller sends.
+                    // Update writes back whatever PostingDate the caller sends.
                     jobViewModel = new JobViewModel
                     {
                         Title = job.Title,
@@ -124,7 +123,7 @@ namespace ClientCMS.Business.Backend.Jobs
                         JobDesc = job.JobDesc,
                         ShorDesc = job.ShorDesc,
                         CreatorId = job.CreatorId,
-                        PostingDate = DateTime.Now,
+                        PostingDate = job.PostingDate,
                         IsDeleted = job.IsDeleted,
                         IsPublished=job.IsPublished,
                         Order=job.Order

@@ -17,11 +17,11 @@ namespace ClientCMS.Business.Corporate.Home
         }
         public Page Index(string language)
         {
-            var _selectedPage = new Page();
+            Page _selectedPage = null;
             try
             {
                 // Returns the first home page for the language, compared trimmed and
-                // case-insensitively; an empty Page comes back when the query throws.
+                // case-insensitively; null comes back when there is none or the query throws.
                 _selectedPage = Context.Pages.Where(p => p.IsHome==true && p.Language.Code.Trim().ToLower() == language.Trim().ToLower()).Include(p => p.Sections).ThenInclude(_section => _section.SectionType).ThenInclude(_sectionType => _sectionType.SectionTypeFields).ThenInclude(a => a.DataType)
                                     .Include(p => p.Sections).ThenInclude(_section => _section.SectionDataCarriers).ThenInclude(_dataCarrier => _dataCarrier.Items).ThenInclude(a => a.SectionTypeItem).ThenInclude(a => a.DataType)
                                     .FirstOrDefault();
@@ -67,12 +67,16 @@ namespace ClientCMS.Business.Corporate.Home
             var _itemReturn = new SingleReturnValue();
             if (PageExist(pageUrl))
             {
-                // Unlike Pages, this query does not filter on deletion or publishing; if no page
-                // matches the language, the next line fails on null.
+                // As in Pages, only a live published page of the language is served; with none,
+                // neither page nor entry is returned.
                 _itemReturn.Page = Context.Pages.Include(p => p.Sections).ThenInclude(_section => _section.SectionType).ThenInclude(_sectionType => _sectionType.SectionTypeFields).ThenInclude(a => a.DataType)
                                     .Include(p => p.Sections).ThenInclude(_section => _section.SectionDataCarriers).ThenInclude(_dataCarrier => _dataCarrier.Items).ThenInclude(_item => _item.SectionTypeItem).ThenInclude(a => a.DataType)
                                     .Include(p => p.Parent.Language)
-                                    .Where(_page => _page.Url.ToLower() == pageUrl.ToLower() && _page.Language.Code.ToLower()== language.ToLower()).FirstOrDefault();
+                                    .Where(_page => _page.Url.ToLower() == pageUrl.ToLower() && _page.Language.Code.ToLower()== language.ToLower() && _page.DeletedAt == null && _page.PublishedAt.HasValue).FirstOrDefault();
+                if (_itemReturn.Page == null)
+                {
+                    return _itemReturn;
+                }
                 // Drops soft-deleted sections before the entry lookup, so an entry under a deleted
                 // section is never returned.
                 _itemReturn.Page.Sections = _itemReturn.Page.Sections.Where(s => s.DeletedAt == null).ToList();
