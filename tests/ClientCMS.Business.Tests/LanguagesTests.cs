@@ -103,7 +103,7 @@ namespace ClientCMS.Business.Tests
         }
 
         [Fact]
-        public void UpdateMediumSavesIt()
+        public void UpdateMediumSavesItOrGivesNullWhenTheSaveFails()
         {
             var medium = Save(new Medium { Name = "old.png" });
             medium.Name = "new.png";
@@ -111,6 +111,7 @@ namespace ClientCMS.Business.Tests
             Media().Update(medium);
 
             Assert.Equal("new.png", NewContext().Media.Single().Name);
+            Assert.Null(Media().Update(new Medium { Id = 99 }));
         }
 
         [Fact]

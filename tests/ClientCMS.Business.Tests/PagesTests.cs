@@ -1,4 +1,5 @@
 using ClientCMS.Business.Backend.Pages;
+using ClientCMS.Business.Corporate.Home;
 using ClientCMS.Data.Models.BackOfficeViewModel;
 using ClientCMS.Data.Models.POCO;
 using Microsoft.EntityFrameworkCore;
@@ -71,17 +72,20 @@ namespace ClientCMS.Business.Tests
         }
 
         [Fact]
-        public void AddSuffixesAUrlUsedInTheLanguageAndRefusesASecondHomePage()
+        public void AddSuffixesAUrlUsedInTheLanguageAndRefusesASecondLiveHomePage()
         {
             var en = Save(NewLanguage("en"));
             var ar = Save(NewLanguage("ar"));
-            Pages().Add(new PageViewModel { Title = "Home", LanguageId = en.Id, IsHome = true });
+            var home = Pages().Add(new PageViewModel { Title = "Home", LanguageId = en.Id, IsHome = true });
 
             Assert.Matches("^home-[a-z0-9]{2}$", Stored(Pages().Add(new PageViewModel { Title = "Home", LanguageId = en.Id }).Id).Url);
             Assert.Equal("home", Stored(Pages().Add(new PageViewModel { Title = "Home", LanguageId = ar.Id, IsHome = true }).Id).Url);
             var refused = Pages().Add(new PageViewModel { Title = "Other", LanguageId = en.Id, IsHome = true });
             Assert.Equal("You can not create more than one Home page !", refused.Value);
             Assert.Equal(0, refused.Id);
+            Pages().Delete(home.Id);
+            Pages().Add(new PageViewModel { Title = "New", LanguageId = en.Id, IsHome = true });
+            Assert.Equal("new", new HomeControllerBusiness(NewContext()).Index("en").Url);
         }
 
         [Fact]
@@ -98,15 +102,17 @@ namespace ClientCMS.Business.Tests
         }
 
         [Fact]
-        public void EditAppliesTheEdit()
+        public void EditAppliesTheEditAndMakesAHomePageWhereTheLanguageHasNone()
         {
             var page = SavePage("about");
+            Save(new Page { Title = "Home", Url = "home", Language = NewLanguage("ar"), IsHome = true });
 
-            Assert.True(Pages().Edit(new PageViewModel { Id = page.Id, Title = "About Us", Content = "new", LanguageId = page.LanguageId, ThemeFile = "wide" }));
+            Assert.True(Pages().Edit(new PageViewModel { Id = page.Id, Title = "About Us", Content = "new", LanguageId = page.LanguageId, ThemeFile = "wide", IsHome = true }));
 
             var stored = Stored(page.Id);
             Assert.Equal(("About Us", "new", "about-us", "wide"), (stored.Title, stored.Content, stored.Url, stored.ThemeFile));
             Assert.Null(stored.PublishedAt);
+            Assert.True(stored.IsHome);
         }
 
         [Fact]

@@ -91,7 +91,8 @@ namespace ClientCMS.Business.Tests
 
             Assert.Equal("Delete this sectionType failed,it used in section in page Section.", Types().Delete(used.Id));
             Assert.Equal("Delete this sectionType successfuly.", Types().Delete(free.Id));
-            Assert.Equal(new[] { false, true }, NewContext().SectionTypes.OrderBy(t => t.Id).Select(t => t.DeletedAt != null));
+            Assert.Equal("Delete this sectionType failed,it used in section in page .", Types().Delete(Save(new Section { Title = "", SectionType = new SectionType() }).SectionType.Id));
+            Assert.Equal(new[] { false, true, false }, NewContext().SectionTypes.OrderBy(t => t.Id).Select(t => t.DeletedAt != null));
         }
 
         [Fact]

@@ -7,8 +7,8 @@ using System.Linq;
 namespace ClientCMS.Business.Backend.Medias
 {
     /// <summary>
-    /// Data access for media rows; every method swallows exceptions and returns null, false or the
-    /// input unchanged, so callers cannot tell a failure from an empty result.
+    /// Data access for media rows; every method swallows exceptions and returns null or false, so
+    /// callers cannot tell a failure from an empty result.
     /// </summary>
     public class MediaControllerBusiness : BaseBusiness
     {
@@ -73,7 +73,7 @@ namespace ClientCMS.Business.Backend.Medias
 
             }
             catch (Exception ex)
-            { }
+            { medium = null; }
 
             return medium;
         }

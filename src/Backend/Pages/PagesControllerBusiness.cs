@@ -92,8 +92,8 @@ namespace ClientCMS.Business.Backend.Pages
                 // appended. That new value is not checked again, so a collision remains possible.
                 pageName += (pageNameExist > 0 ? "-" + StringHelper.RandomString(2) : "");
 
-                // Only one home page per language may exist.
-                if (Context.Pages.Any(e => e.IsHome && e.LanguageId == pageViewModel.LanguageId) && pageViewModel.IsHome)
+                // Only one live home page per language may exist.
+                if (Context.Pages.Any(e => e.IsHome && e.DeletedAt == null && e.LanguageId == pageViewModel.LanguageId) && pageViewModel.IsHome)
                 {
                     result.Value = "You can not create more than one Home page !";
                 } else
@@ -163,9 +163,9 @@ namespace ClientCMS.Business.Backend.Pages
 
                 if (page.Update(pageViewModel))
                 {
-                    // IsHome can be changed only on the current home page or while no home page
-                    // exists in any language.
-                    if (page.IsHome || !Context.Pages.Any(e => e.IsHome))
+                    // IsHome can be changed only on the current home page or while the language
+                    // has no live home page, as on Add.
+                    if (page.IsHome || !Context.Pages.Any(e => e.IsHome && e.DeletedAt == null && e.LanguageId == pageViewModel.LanguageId))
                     {
                         page.IsHome = pageViewModel.IsHome;
                     }

@@ -67,6 +67,7 @@ namespace ClientCMS.Business.Backend.SectionTypes
             }
             catch (Exception ex)
             {
+                sectiontype = null;
 
             }
             return sectiontype;
@@ -121,6 +122,7 @@ namespace ClientCMS.Business.Backend.SectionTypes
             }
             catch (Exception ex)
             {
+                sectiontype = null;
 
             }
             return sectiontype;
@@ -134,11 +136,11 @@ namespace ClientCMS.Business.Backend.SectionTypes
                 var type = Context.SectionTypes.Where(s=>s.Id == id && s.DeletedAt == null).FirstOrDefault();
                 if (Context.Sections.Any(d => d.SectionType.Id == id && d.DeletedAt == null))
                 {
-                    sectionUsed = Context.Sections.Where(d => d.SectionType.Id == id && d.DeletedAt == null).Include(s => s.SectionType).FirstOrDefault().Title;
+                    sectionUsed = Context.Sections.Where(d => d.SectionType.Id == id && d.DeletedAt == null).Include(s => s.SectionType).FirstOrDefault().Title ?? string.Empty;
                 }
                 if (type != null)
                 {
-                    if (string.IsNullOrWhiteSpace(sectionUsed))
+                    if (sectionUsed == null)
                     {
                         type.DeletedAt = DateTime.Now;
                         Context.Update(type);

@@ -20,9 +20,9 @@ namespace ClientCMS.Business.Corporate.Home
             Page _selectedPage = null;
             try
             {
-                // Returns the first home page for the language, compared trimmed and
+                // Returns the first live home page for the language, compared trimmed and
                 // case-insensitively; null comes back when there is none or the query throws.
-                _selectedPage = Context.Pages.Where(p => p.IsHome==true && p.Language.Code.Trim().ToLower() == language.Trim().ToLower()).Include(p => p.Sections).ThenInclude(_section => _section.SectionType).ThenInclude(_sectionType => _sectionType.SectionTypeFields).ThenInclude(a => a.DataType)
+                _selectedPage = Context.Pages.Where(p => p.IsHome==true && p.DeletedAt == null && p.Language.Code.Trim().ToLower() == language.Trim().ToLower()).Include(p => p.Sections).ThenInclude(_section => _section.SectionType).ThenInclude(_sectionType => _sectionType.SectionTypeFields).ThenInclude(a => a.DataType)
                                     .Include(p => p.Sections).ThenInclude(_section => _section.SectionDataCarriers).ThenInclude(_dataCarrier => _dataCarrier.Items).ThenInclude(a => a.SectionTypeItem).ThenInclude(a => a.DataType)
                                     .FirstOrDefault();
             }
