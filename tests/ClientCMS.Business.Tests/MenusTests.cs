@@ -193,13 +193,13 @@ namespace ClientCMS.Business.Tests
         }
 
         [Fact]
-        public void DeleteRemovesTheItem()
+        public void DeleteStampsTheItem()
         {
             var item = Save(new MenuItem { MenuId = SaveMenu().Id });
 
             Assert.Equal("Delete menu item successfuly!", Items().Delete(item.Id));
             Assert.Equal("", Items().Delete(item.Id));
-            Assert.Empty(NewContext().MenuItems);
+            Assert.NotNull(NewContext().MenuItems.Single().DeletedAt);
         }
 
         [Fact]
@@ -225,10 +225,12 @@ namespace ClientCMS.Business.Tests
             Menus().Delete(SaveMenu("Gone").Id);
             Save(new Menu { Title = "Draft", Location = "header", Language = NewLanguage("en") });
             SaveMenuWithItems();
+            Items().Delete(NewContext().MenuItems.Single(i => i.DisplayName == "B").Id);
 
             var menu = new MenuBusiness(NewContext()).GetMenu("HEADER", "en");
 
             Assert.Equal("Main", menu.Title);
+            Assert.DoesNotContain(menu.MenuItems, i => i.DisplayName == "B");
 
             var root = menu.MenuItems.Single(i => i.DisplayName == "A");
             var child = Assert.Single(root.ChildItems);

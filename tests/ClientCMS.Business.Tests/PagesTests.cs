@@ -1,3 +1,4 @@
+using ClientCMS.Business.Backend.MenuItems;
 using ClientCMS.Business.Backend.Pages;
 using ClientCMS.Business.Corporate.Home;
 using ClientCMS.Data.Models.BackOfficeViewModel;
@@ -139,16 +140,18 @@ namespace ClientCMS.Business.Tests
         }
 
         [Fact]
-        public void DeleteRefusesAPageThatAMenuItemPointsAt()
+        public void DeleteRefusesAPageThatALiveMenuItemPointsAt()
         {
             var page = SavePage("about");
             var used = SavePage("used", language: NewLanguage("ar"));
-            Save(new MenuItem { Page = used, MenuId = Save(new Menu { Title = "Main", LanguageId = used.LanguageId }).Id });
+            var item = Save(new MenuItem { Page = used, MenuId = Save(new Menu { Title = "Main", LanguageId = used.LanguageId }).Id });
 
             Assert.Equal("Can't delete this page ,it used in menu", Pages().Delete(used.Id));
             Assert.Equal("Delete page successfuly", Pages().Delete(page.Id));
             Assert.NotNull(Stored(page.Id).DeletedAt);
             Assert.Null(Stored(used.Id).DeletedAt);
+            new MenuItemsControllerBusiness(NewContext()).Delete(item.Id);
+            Assert.Equal("Delete page successfuly", Pages().Delete(used.Id));
         }
 
         [Fact]

@@ -16,8 +16,7 @@ namespace ClientCMS.Business.Backend.MenuItems
         }
 
         /// <summary>
-        /// Returns null only if constructing the view model fails; any later failure returns a
-        /// partly filled model.
+        /// Returns null when building the view model fails.
         /// </summary>
         public MenuItemViewModel GetAllPages(int menuId)
         {
@@ -113,14 +112,13 @@ namespace ClientCMS.Business.Backend.MenuItems
                     }
                 }
 
-                // Only the first third-level group is dropped from the top list; any further ones
-                // stay in MenuPageList after their rows were copied into SubChildList.
-                var _lst = menuItemViewModel.MenuPageList.Where(s => s.Key.ParentItemId > 0).FirstOrDefault();
-                if (_lst != null)
-                    menuItemViewModel.MenuPageList.Remove(_lst);
+                // Every third-level group is dropped from the top list once its rows were copied
+                // into SubChildList.
+                menuItemViewModel.MenuPageList.RemoveAll(s => s.Key.ParentItemId > 0);
             }
             catch (Exception ex)
             {
+                menuItemViewModel = null;
 
             }
             return menuItemViewModel;
@@ -156,10 +154,9 @@ namespace ClientCMS.Business.Backend.MenuItems
                 var item = Context.MenuItems.Where(s => s.Id == id && s.DeletedAt == null).FirstOrDefault();
                 if (item != null)
                 {
-                    // The timestamp is set, but Remove then deletes the row itself, so the
-                    // soft-delete marker is never kept.
+                    // The item is soft-deleted: the row stays with its DeletedAt stamp.
                     item.DeletedAt = DateTime.Now;
-                    Context.MenuItems.Remove(item);
+                    Context.MenuItems.Update(item);
                     Context.SaveChanges();
                     result = "Delete menu item successfuly!";
                 }

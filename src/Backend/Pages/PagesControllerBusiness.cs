@@ -204,8 +204,8 @@ namespace ClientCMS.Business.Backend.Pages
         }
 
         /// <summary>
-        /// Soft-deletes by setting DeletedAt. This is refused while any menu item in either menu
-        /// collection points at the page. null means not found, nothing saved, or an error.
+        /// Soft-deletes by setting DeletedAt. This is refused while any live menu item in either
+        /// menu collection points at the page. null means not found, nothing saved, or an error.
         /// </summary>
         public string Delete(int id)
         {
@@ -215,8 +215,9 @@ namespace ClientCMS.Business.Backend.Pages
                 var page = Context.Pages.Where(s => s.Id == id).Include(s => s.MenuItems).Include(ss => ss.ArMenuItems).FirstOrDefault();
                 if (page != null)
                 {
-                    // Both navigation collections must be loaded, that is non-null, and empty.
-                    if (page.MenuItems != null && !page.MenuItems.Any() && page.ArMenuItems != null && !page.ArMenuItems.Any())
+                    // Both navigation collections must be loaded, that is non-null, and hold no
+                    // live item.
+                    if (page.MenuItems != null && !page.MenuItems.Any(m => m.DeletedAt == null) && page.ArMenuItems != null && !page.ArMenuItems.Any(m => m.DeletedAt == null))
                     {
                         page.DeletedAt = DateTime.Now;
                         Context.Pages.Update(page);

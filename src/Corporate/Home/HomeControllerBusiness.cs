@@ -46,9 +46,9 @@ namespace ClientCMS.Business.Corporate.Home
                 if(PageExist(url))
                 {
                     _selectedPage = Context.Pages.Include(p => p.Parent).Include(p=>p.Sections).ThenInclude(_section => _section.SectionType).ThenInclude(_sectionType => _sectionType.SectionTypeFields).ThenInclude(a => a.DataType)
-                                    .Include(p => p.MenuItems).ThenInclude(m=>m.ParentItem).ThenInclude(m=>m.Page)
+                                    .Include(p => p.MenuItems.Where(m => m.DeletedAt == null)).ThenInclude(m=>m.ParentItem).ThenInclude(m=>m.Page)
                                     .Include(p => p.MenuItems).ThenInclude(m => m.ParentItem.ParentItem).ThenInclude(m => m.Page)
-                                    .Include(p => p.ArMenuItems).ThenInclude(mr => mr.ParentItem)
+                                    .Include(p => p.ArMenuItems.Where(mr => mr.DeletedAt == null)).ThenInclude(mr => mr.ParentItem)
                                     .Include(p => p.Parent.Language)
                                     .Include(p => p.Sections).ThenInclude(_section => _section.SectionType).ThenInclude(_sectionType => _sectionType.SectionTypeFields).ThenInclude(a => a.DataType)
                                     .Include(p => p.Sections).ThenInclude(_section => _section.SectionDataCarriers).ThenInclude(_dataCarrier => _dataCarrier.Items).ThenInclude(a => a.SectionTypeItem).ThenInclude(a => a.DataType)

@@ -38,14 +38,15 @@ namespace ClientCMS.Business.Corporate.Menus
                                        && e.Language.Code == language && e.PublishedAt != null && e.DeletedAt == null).Include(m => m.Language).FirstOrDefault();
                 if (menu != null)
                 {
-                    // Loads only root items that have no parent, then child pages to three levels
-                    // below the root. Deeper items come back without their pages or children.
+                    // Loads only live root items that have no parent, then live child items with
+                    // their pages to three levels below the root. Deeper items come back without
+                    // their pages or children.
                     Context.Entry(menu).Collection(m => m.MenuItems).Query()
-                    .Where(e => e.IsRoot && e.ParentItem == null).Include(i => i.Page)
-                    .Include(i => i.ChildItems).ThenInclude(i => i.Page)
-                    .Include(i => i.ChildItems).ThenInclude(i => i.ChildItems).ThenInclude(i => i.Page)
+                    .Where(e => e.IsRoot && e.ParentItem == null && e.DeletedAt == null).Include(i => i.Page)
+                    .Include(i => i.ChildItems.Where(c => c.DeletedAt == null)).ThenInclude(i => i.Page)
+                    .Include(i => i.ChildItems).ThenInclude(i => i.ChildItems.Where(c => c.DeletedAt == null)).ThenInclude(i => i.Page)
                     .Include(i => i.ChildItems).ThenInclude(i => i.ChildItems)
-                    .ThenInclude(i => i.ChildItems).ThenInclude(i => i.Page).ToList();
+                    .ThenInclude(i => i.ChildItems.Where(c => c.DeletedAt == null)).ThenInclude(i => i.Page).ToList();
 
                     // Explicitly loads the language reference in case the Include did not fill it.
                     Context.Entry(menu).Reference(m => m.Language).Load();
