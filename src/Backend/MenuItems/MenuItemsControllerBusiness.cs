@@ -119,7 +119,6 @@ namespace ClientCMS.Business.Backend.MenuItems
             catch (Exception ex)
             {
                 menuItemViewModel = null;
-
             }
             return menuItemViewModel;
         }

@@ -68,7 +68,6 @@ namespace ClientCMS.Business.Backend.SectionTypes
             catch (Exception ex)
             {
                 sectiontype = null;
-
             }
             return sectiontype;
         }
@@ -123,7 +122,6 @@ namespace ClientCMS.Business.Backend.SectionTypes
             catch (Exception ex)
             {
                 sectiontype = null;
-
             }
             return sectiontype;
         }
