@@ -53,11 +53,11 @@ namespace ClientCMS.Business.Backend.DataCarriers
 
         public SectionDataCarrier GetById(int id)
         {
-            SectionDataCarrier SectionDataCarrier = null;
+            SectionDataCarrier sectionDataCarrier = null;
 
             try
             {
-                SectionDataCarrier = Context.SectionDataCarriers.Where(s => s.DeletedAt == null).
+                sectionDataCarrier = Context.SectionDataCarriers.Where(s => s.DeletedAt == null).
                     Include(e => e.Section.Page.Language).
                     Include(e => e.Items).
                     ThenInclude(e => e.SectionTypeItem).
@@ -66,7 +66,7 @@ namespace ClientCMS.Business.Backend.DataCarriers
 
             }
             catch (Exception ex) { }
-            return SectionDataCarrier;
+            return sectionDataCarrier;
         }
 
         public bool RemoveItems(List<Item> items)
@@ -103,13 +103,13 @@ namespace ClientCMS.Business.Backend.DataCarriers
             try
             {
    
-                SectionDataCarrier SectionDataCarrier = Context.SectionDataCarriers.Where(s =>
+                SectionDataCarrier sectionDataCarrier = Context.SectionDataCarriers.Where(s =>
                 s.DeletedAt == null).Where(m => m.Id == id)
                     .FirstOrDefault();
 
-                SectionDataCarrier.DeletedAt = DateTime.Now;
+                sectionDataCarrier.DeletedAt = DateTime.Now;
 
-                Context.SectionDataCarriers.Update(SectionDataCarrier);
+                Context.SectionDataCarriers.Update(sectionDataCarrier);
                 isSuccess = (Context.SaveChanges() > 0);
             }
             catch (Exception ex) { }
@@ -122,31 +122,31 @@ namespace ClientCMS.Business.Backend.DataCarriers
             try
             {
                 // Check if any SectionDataCarrier have selected id
-                SectionDataCarrier SectionDataCarrier = Context.SectionDataCarriers.Where(s => 
+                SectionDataCarrier sectionDataCarrier = Context.SectionDataCarriers.Where(s => 
                 s.DeletedAt == null).
                     Where(e => (e.Id == toggleParamters.Id)).FirstOrDefault();
 
                 // if SectionDataCarrier exsits
-                if (SectionDataCarrier != null)
+                if (sectionDataCarrier != null)
                 {
                     // check if show is true or fasle
                     if (toggleParamters.Show)
                     {
                         // Set show is true
-                        SectionDataCarrier.PublishedAt = DateTime.Now;
+                        sectionDataCarrier.PublishedAt = DateTime.Now;
                     }
                     else if (toggleParamters.Show == false)
                     {
                         // Set show is fasle
-                        SectionDataCarrier.PublishedAt = null;
+                        sectionDataCarrier.PublishedAt = null;
                     }
 
                     // Set the updated at date (Now)
-                    SectionDataCarrier.UpdatedAt = DateTime.Now;
+                    sectionDataCarrier.UpdatedAt = DateTime.Now;
                     // Set the updater id (Current Admin)
-                    SectionDataCarrier.UpdaterId = toggleParamters.UpdaterId;
+                    sectionDataCarrier.UpdaterId = toggleParamters.UpdaterId;
 
-                    Context.SectionDataCarriers.Update(SectionDataCarrier);
+                    Context.SectionDataCarriers.Update(sectionDataCarrier);
                     isSuccess = Context.SaveChanges() > 0;
                 }
 

@@ -174,7 +174,7 @@ namespace ClientCMS.Business.Backend.Jobs
 
         public bool Delete(int id)
         {
-            bool IsDeleted = false;
+            bool isDeleted = false;
             try
             {
                 // If the job is missing or already deleted, job is null, the next line throws, and
@@ -182,14 +182,14 @@ namespace ClientCMS.Business.Backend.Jobs
                 Job job = this.Context.Job.Where(s => s.IsDeleted == false).FirstOrDefault(m => m.Id == id);
                 job.IsDeleted = true;
                 this.Context.Job.Update(job);
-                IsDeleted = this.Context.SaveChanges() > 0;
+                isDeleted = this.Context.SaveChanges() > 0;
             }
             catch { }
-            return IsDeleted;
+            return isDeleted;
         }
         public bool RecoverJob(int id)
         {
-            bool IsDeleted = false;
+            bool isRecovered = false;
             try
             {
                 // Only the expired flag is cleared; a deleted job that is recovered stays deleted.
@@ -198,11 +198,11 @@ namespace ClientCMS.Business.Backend.Jobs
                 {
                     job.IsExpired = false;
                     this.Context.Job.Update(job);
-                    IsDeleted = this.Context.SaveChanges() > 0;
+                    isRecovered = this.Context.SaveChanges() > 0;
                 }
             }
             catch { }
-            return IsDeleted;
+            return isRecovered;
         }
         /// <summary>
         /// Renumbers Order from 0 for all non-deleted jobs, expired ones included, using the chosen
@@ -212,43 +212,43 @@ namespace ClientCMS.Business.Backend.Jobs
         {
             bool isUpdated = false;
             int order = 0;
-            List<Job> _Job = new List<Job>();
+            List<Job> jobs = new List<Job>();
             try
             {
                 switch (sortType)
                 {
                     case "ByTitle":
-                        _Job = this.Context.Job.Where(x => x.IsDeleted == false).OrderBy(d => d.Title).ToList();
+                        jobs = this.Context.Job.Where(x => x.IsDeleted == false).OrderBy(d => d.Title).ToList();
                         break;
                     case "ByLocation":
-                        _Job = this.Context.Job.Where(x => x.IsDeleted == false).OrderBy(d => d.Location).ToList();
+                        jobs = this.Context.Job.Where(x => x.IsDeleted == false).OrderBy(d => d.Location).ToList();
                         break;
                     case "ByDepartment":
-                        _Job = this.Context.Job.Where(x => x.IsDeleted == false).OrderBy(d => d.Department).ToList();
+                        jobs = this.Context.Job.Where(x => x.IsDeleted == false).OrderBy(d => d.Department).ToList();
                         break;
                     case "ByCorporateLevel":
-                        _Job = this.Context.Job.Where(x => x.IsDeleted == false).OrderBy(d => d.Corporatelevel).ToList();
+                        jobs = this.Context.Job.Where(x => x.IsDeleted == false).OrderBy(d => d.Corporatelevel).ToList();
                         break;
                     case "ByPostingDate(Ascending)":
-                        _Job = this.Context.Job.Where(x => x.IsDeleted == false).OrderBy(d => d.PostingDate).ToList();
+                        jobs = this.Context.Job.Where(x => x.IsDeleted == false).OrderBy(d => d.PostingDate).ToList();
                         break;
                     case "ByPostingDate(Descending)":
-                        _Job = this.Context.Job.Where(x => x.IsDeleted == false).OrderByDescending(d => d.PostingDate).ToList();
+                        jobs = this.Context.Job.Where(x => x.IsDeleted == false).OrderByDescending(d => d.PostingDate).ToList();
                         break;
                     default:
-                        _Job = this.Context.Job.Where(x => x.IsDeleted == false).OrderByDescending(d => d.PostingDate).ToList();
+                        jobs = this.Context.Job.Where(x => x.IsDeleted == false).OrderByDescending(d => d.PostingDate).ToList();
                         break;
                 }
-                if (_Job != null && _Job.Any())
+                if (jobs != null && jobs.Any())
                 {
-                    foreach(Job job in _Job)
+                    foreach(Job job in jobs)
                     {
                         // Positions are dense and start at 0; for three jobs the result is 0, 1,
                         // 2, which replaces any gaps left by deletions.
                         job.Order = order++;
                     }
                 }
-                this.Context.Job.UpdateRange(_Job);
+                this.Context.Job.UpdateRange(jobs);
                 // If the order already matched, nothing may change, so this can return false even
                 // though it succeeded.
                 isUpdated = this.Context.SaveChanges() > 0;

@@ -49,15 +49,15 @@ namespace ClientCMS.Business.Backend.Languages
 
         public bool Add(Language language)
         {
-            bool IsAdded = false;
+            bool isAdded = false;
             try
             {
                 this.Context.Languages.Add(language);
-                IsAdded = this.Context.SaveChanges() > 0;
+                isAdded = this.Context.SaveChanges() > 0;
             }
             catch (Exception ex)
             { }
-            return IsAdded;
+            return isAdded;
         }
         public Language GetById(int id)
         {
@@ -111,7 +111,7 @@ namespace ClientCMS.Business.Backend.Languages
         /// </summary>
         public string Delete(int id)
         {
-            string isDeleted = string.Empty;
+            string result = string.Empty;
             try
             {
                 // Pages are loaded with the language so the usage check below sees every page
@@ -129,13 +129,13 @@ namespace ClientCMS.Business.Backend.Languages
                         Context.Languages.Update(existingLanguage);
                         if (Context.SaveChanges() > 0)
                         {
-                            isDeleted = "Delete language successfuly";
+                            result = "Delete language successfuly";
                         }
                     }
                     else
                     {
 
-                        isDeleted = "Can't delete this language, it used in pages";
+                        result = "Can't delete this language, it used in pages";
                     }
                 }
 
@@ -143,7 +143,7 @@ namespace ClientCMS.Business.Backend.Languages
             }
             catch (Exception ex)
             { }
-            return isDeleted;
+            return result;
         }
 
 

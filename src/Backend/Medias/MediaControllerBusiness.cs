@@ -18,7 +18,7 @@ namespace ClientCMS.Business.Backend.Medias
         }
         public Medium Add(Medium medium)
         {
-            Medium _Medium = null;
+            Medium newMedium = null;
             try
             {
                 Context.Media.Add(medium);
@@ -26,15 +26,15 @@ namespace ClientCMS.Business.Backend.Medias
                 // result stays null.
                 if (Context.SaveChanges() > 0)
                 {
-                    _Medium = medium;
+                    newMedium = medium;
                     // The database values are fetched but not applied to the entity, so the
                     // returned object keeps the values it was saved with.
-                    this.Context.Entry(_Medium).GetDatabaseValues();
+                    this.Context.Entry(newMedium).GetDatabaseValues();
                 }
             }
             catch (Exception ex)
             { }
-            return _Medium;
+            return newMedium;
         }
         public Medium GetByFilename(string fileName)
         {

@@ -52,12 +52,12 @@ namespace ClientCMS.Business.Backend.MenuItems
                 // share one synthetic key with Id 0, so they form one group whose key has no Page
                 // or Page_ar loaded.
                 var rootKey = new MenuItem { Id = 0 };
-                var lst = Context.MenuItems.Include(s => s.Page).
+                var groups = Context.MenuItems.Include(s => s.Page).
                     Include(s => s.ParentItem).Include(s => s.Page_ar).Where(s => s.MenuId == menuId &&
                                                                           s.DeletedAt == null &&
                                                                           s.PublishedAt != null).AsEnumerable().GroupBy(s => s.ParentItem == null ? rootKey : s.ParentItem).ToList();
 
-                foreach (var item in lst)
+                foreach (var item in groups)
                 {
                     menuItemViewModel.MenuPageList.Add(
                         new MenuPageListGroupBy
@@ -99,14 +99,14 @@ namespace ClientCMS.Business.Backend.MenuItems
                     // nested levels.
                     if (item.Key.ParentItemId > 0)
                     {
-                        foreach (var _item in menuItemViewModel.MenuPageList)
+                        foreach (var parentGroup in menuItemViewModel.MenuPageList)
                         {
-                            if (_item.MenuItemList.Any(er => er.MId == item.Key.MId))
+                            if (parentGroup.MenuItemList.Any(er => er.MId == item.Key.MId))
                             {
                                 // Only the first matching row in each group receives the children;
                                 // rows are matched by MId, so a duplicate id in one group would
                                 // get none.
-                                _item.MenuItemList.Where(s => s.MId == item.Key.MId).FirstOrDefault()?.SubChildList.AddRange(item.MenuItemList);
+                                parentGroup.MenuItemList.Where(s => s.MId == item.Key.MId).FirstOrDefault()?.SubChildList.AddRange(item.MenuItemList);
                             }
                         }
                     }

@@ -159,11 +159,11 @@ namespace ClientCMS.Business.Backend.Menus
             {
                 // Soft delete: the row is kept and stamped with DeletedAt. An unknown or already
                 // deleted id leaves status false without saving.
-                var LType = Context.Menus.Where(s => s.Id == id && s.DeletedAt == null).FirstOrDefault();
-                if (LType != null)
+                var menu = Context.Menus.Where(s => s.Id == id && s.DeletedAt == null).FirstOrDefault();
+                if (menu != null)
                 {
-                    LType.DeletedAt = DateTime.Now;
-                    Context.Menus.Update(LType);
+                    menu.DeletedAt = DateTime.Now;
+                    Context.Menus.Update(menu);
                     status = Context.SaveChanges() > 0;
                 }
             }

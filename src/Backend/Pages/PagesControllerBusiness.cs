@@ -52,7 +52,7 @@ namespace ClientCMS.Business.Backend.Pages
             {
                 // Both a null PublishedAt and any set date pass, since every date is later than
                 // DateTime.MinValue.
-                int pageToalCount = Context.Pages.Where(s => s.DeletedAt == null
+                int pageTotalCount = Context.Pages.Where(s => s.DeletedAt == null
                                                              && (s.PublishedAt > new DateTime() || s.PublishedAt == null) &&
                                                              (langId == 0 || s.LanguageId == langId)
                                                              && (string.IsNullOrWhiteSpace(pageName) || s.Title.Contains(pageName))).Count();
@@ -64,7 +64,7 @@ namespace ClientCMS.Business.Backend.Pages
                     IsMultilingual = s.IsMultilingual,
                     Title = s.Title,
                     UserName = s.Creator.UserName,
-                    TotalPagesCount = pageToalCount
+                    TotalPagesCount = pageTotalCount
 
                 }).Skip(jtStartIndex).Take(jtPageSize).ToList();
             }
@@ -137,11 +137,11 @@ namespace ClientCMS.Business.Backend.Pages
             try
             {
                 result = Context.Pages.Where(s => s.DeletedAt == null && s.Id == id).Include(s => s.Language).Include(_page => _page.Sections)
-                .ThenInclude(_section => _section.SectionDataCarriers).ThenInclude(_sectioDataCarrier => _sectioDataCarrier.Items)
-                .ThenInclude(_items => _items.SectionTypeItem).Include(_SectionDataCarriers => _SectionDataCarriers.Sections)
-                .ThenInclude(_section => _section.SectionType).ThenInclude(_sectionType => _sectionType.SectionTypeFields).ThenInclude(_sectionTypeFields => _sectionTypeFields.DataType).Include(_page => _page.Sections).ThenInclude(_section => _section.SectionType)
+                .ThenInclude(_section => _section.SectionDataCarriers).ThenInclude(_sectionDataCarrier => _sectionDataCarrier.Items)
+                .ThenInclude(_item => _item.SectionTypeItem).Include(_page => _page.Sections)
+                .ThenInclude(_section => _section.SectionType).ThenInclude(_sectionType => _sectionType.SectionTypeFields).ThenInclude(_sectionTypeField => _sectionTypeField.DataType).Include(_page => _page.Sections).ThenInclude(_section => _section.SectionType)
             .ThenInclude(_sectionType => _sectionType.SectionTypeFields)
-            .ThenInclude(_sectionTypeFields => _sectionTypeFields.DataType)
+            .ThenInclude(_sectionTypeField => _sectionTypeField.DataType)
             .FirstOrDefault();
             }
             catch (Exception)
@@ -248,9 +248,9 @@ namespace ClientCMS.Business.Backend.Pages
             var result = false;
             try
             {
-                var deserializeJSON = JsonConvert.DeserializeObject<string[]>(items[0]);
+                var carrierIds = JsonConvert.DeserializeObject<string[]>(items[0]);
                 int i = 0;
-                foreach (var item in deserializeJSON)
+                foreach (var item in carrierIds)
                 {
                     var dataCarrier = Context.SectionDataCarriers.Where(x => x.Id == int.Parse(item)).FirstOrDefault();
                     if (dataCarrier != null)
@@ -299,7 +299,7 @@ namespace ClientCMS.Business.Backend.Pages
                     page = Context.Pages.Where(_page => _page.Id == pageId).Include(p => p.Parent).Include(p => p.Parent.Language)
                 .Include(p => p.Sections).ThenInclude(_section => _section.SectionType).ThenInclude(_sectionType => _sectionType.SectionTypeFields)
                 .Include(_page => _page.Sections).ThenInclude(_section => _section.SectionDataCarriers).ThenInclude(_dataCarrier => _dataCarrier.Items)
-                .ThenInclude(_item => _item.SectionTypeItem).ThenInclude(_sectionType => _sectionType.DataType).FirstOrDefault();
+                .ThenInclude(_item => _item.SectionTypeItem).ThenInclude(_sectionTypeItem => _sectionTypeItem.DataType).FirstOrDefault();
                 }
                 if (!string.IsNullOrWhiteSpace(previewModelstring))
                 {
@@ -315,7 +315,7 @@ namespace ClientCMS.Business.Backend.Pages
                     // The new section gets the next SectionOrder after the current maximum, e.g.
                     // stored orders 0, 1 and 4 give 5; a page without sections gives 0. It is only
                     // attached below when its Title is not blank.
-                    var newSetion = new Section()
+                    var newSection = new Section()
                     {
                         Content = previewModel.NewSection.Content,
                         CreatedAt = DateTime.Now,
@@ -364,17 +364,17 @@ namespace ClientCMS.Business.Backend.Pages
                         ).ToList();
                     }
 
-                    if (!string.IsNullOrWhiteSpace(newSetion.Title))
+                    if (!string.IsNullOrWhiteSpace(newSection.Title))
                     {
-                        page.Sections.Add(newSetion);
+                        page.Sections.Add(newSection);
                     }
 
 
                     // Flattens every submitted data carrier into one list; its position in this
                     // list becomes the preview Order used below.
-                    var objPar = JsonConvert.DeserializeObject<List<SectionDataCarriersDataPreviewDesrilizeModel>>(objectPar);
+                    var submittedSections = JsonConvert.DeserializeObject<List<SectionDataCarriersDataPreviewDesrilizeModel>>(objectPar);
                     List<SectionDataCarrierPreviewViewModel> sectionDataCarriersDataPreviewViewModelList = new List<SectionDataCarrierPreviewViewModel>();
-                    foreach (var sectionData in objPar)
+                    foreach (var sectionData in submittedSections)
                     {
                         foreach (var dataCarrier in sectionData.DataCarriers)
                         {
@@ -413,12 +413,12 @@ namespace ClientCMS.Business.Backend.Pages
                     // Stored carriers not present in the submission get a null Title and Url and
                     // Order -1, since IndexOf of a null entry is -1. Item content is matched by
                     // item Id across all submitted carriers.
-                    foreach (var dataCarriers in page.Sections.Where(s => !s.DeletedAt.HasValue).SelectMany(s => s.SectionDataCarriers).Where(dd => !dd.DeletedAt.HasValue).ToList())
+                    foreach (var dataCarrier in page.Sections.Where(s => !s.DeletedAt.HasValue).SelectMany(s => s.SectionDataCarriers).Where(dd => !dd.DeletedAt.HasValue).ToList())
                     {
-                        dataCarriers.Title = sectionDataCarriersDataPreviewViewModelList.Where(s => s.Id == dataCarriers.Id.ToString()).FirstOrDefault()?.Title;
-                        dataCarriers.Order = sectionDataCarriersDataPreviewViewModelList.IndexOf(sectionDataCarriersDataPreviewViewModelList.Where(s => s.Id == dataCarriers.Id.ToString()).FirstOrDefault());
-                        dataCarriers.Url = sectionDataCarriersDataPreviewViewModelList.Where(s => s.Id == dataCarriers.Id.ToString()).FirstOrDefault()?.Url;
-                        foreach (var item in dataCarriers.Items)
+                        dataCarrier.Title = sectionDataCarriersDataPreviewViewModelList.Where(s => s.Id == dataCarrier.Id.ToString()).FirstOrDefault()?.Title;
+                        dataCarrier.Order = sectionDataCarriersDataPreviewViewModelList.IndexOf(sectionDataCarriersDataPreviewViewModelList.Where(s => s.Id == dataCarrier.Id.ToString()).FirstOrDefault());
+                        dataCarrier.Url = sectionDataCarriersDataPreviewViewModelList.Where(s => s.Id == dataCarrier.Id.ToString()).FirstOrDefault()?.Url;
+                        foreach (var item in dataCarrier.Items)
                         {
                             item.Content = sectionDataCarriersDataPreviewViewModelList.SelectMany(it => it.Items).ToList().Where(s => s.ItemId == item.Id.ToString()).FirstOrDefault()?.Content;
 

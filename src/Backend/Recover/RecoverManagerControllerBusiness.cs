@@ -141,11 +141,11 @@ namespace ClientCMS.Business.Backend.Recover
             {
                 // Same as RecoverPage: an id that is not found returns false, and the item's
                 // deleted state is not checked before Recover is called.
-                SectionDataCarrier items = Context.SectionDataCarriers.Where(s => s.Id == id).FirstOrDefault();
-                if (items != null)
+                SectionDataCarrier sectionDataCarrier = Context.SectionDataCarriers.Where(s => s.Id == id).FirstOrDefault();
+                if (sectionDataCarrier != null)
                 {
-                    items.Recover();
-                    Context.SectionDataCarriers.Update(items);
+                    sectionDataCarrier.Recover();
+                    Context.SectionDataCarriers.Update(sectionDataCarrier);
                     result = Context.SaveChanges() > 0;
                 }
             }

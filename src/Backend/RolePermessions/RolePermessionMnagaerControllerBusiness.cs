@@ -107,15 +107,15 @@ namespace ClientCMS.Business.Backend.RolePermessions
                 rolePermessionModel.RolePermessionViewModel = rolePermessionModel.RolePermessionViewModel.Where(s => s.PermessionList.Any(a => a.CanAdd || a.CanDelete || a.CanEdit || a.CanShow)).ToList();
                 foreach (var item in rolePermessionModel.RolePermessionViewModel)
                 {
-                    foreach (var a in item.PermessionList)
+                    foreach (var permession in item.PermessionList)
                     {
                         RolePermession rolePermession = new RolePermession()
                         {
                             PageId = item.pageId,
-                            CanAdd = a.CanAdd ? (byte)1 : (byte)0,
-                            CanView = a.CanShow ? (byte)1 : (byte)0,
-                            CanEdit = a.CanEdit ? (byte)1 : (byte)0,
-                            CanDelete = a.CanDelete ? (byte)1 : (byte)0,
+                            CanAdd = permession.CanAdd ? (byte)1 : (byte)0,
+                            CanView = permession.CanShow ? (byte)1 : (byte)0,
+                            CanEdit = permession.CanEdit ? (byte)1 : (byte)0,
+                            CanDelete = permession.CanDelete ? (byte)1 : (byte)0,
                             RoleId = rolePermessionModel.RoleId
                         };
                         rolePermessions.Add(rolePermession);
@@ -186,7 +186,7 @@ namespace ClientCMS.Business.Backend.RolePermessions
         /// <returns></returns>
         public bool CheckRolePermession(int pageId,PermessionsEnum permessionsEnum, int roleId)
         {
-            bool checkPageId = false;
+            bool hasPermession = false;
 
             try
             {
@@ -194,26 +194,26 @@ namespace ClientCMS.Business.Backend.RolePermessions
                 // chain returns false.
                 if (permessionsEnum == PermessionsEnum.Delete)
                 {
-                    checkPageId = Context.RolePermession.Where(s => s.PageId == pageId && s.IsDeleted != 1 && s.CanDelete == 1 && s.RoleId==roleId).Any();
+                    hasPermession = Context.RolePermession.Where(s => s.PageId == pageId && s.IsDeleted != 1 && s.CanDelete == 1 && s.RoleId==roleId).Any();
                 }
                 else if (permessionsEnum == PermessionsEnum.Show)
                 {
-                    checkPageId = Context.RolePermession.Where(s => s.PageId == pageId && s.IsDeleted != 1 && s.CanView == 1 && s.RoleId == roleId).Any();
+                    hasPermession = Context.RolePermession.Where(s => s.PageId == pageId && s.IsDeleted != 1 && s.CanView == 1 && s.RoleId == roleId).Any();
                 }
                 else if (permessionsEnum == PermessionsEnum.Add)
                 {
-                    checkPageId = Context.RolePermession.Where(s => s.PageId == pageId && s.IsDeleted != 1 && s.CanAdd == 1 && s.RoleId == roleId).Any();
+                    hasPermession = Context.RolePermession.Where(s => s.PageId == pageId && s.IsDeleted != 1 && s.CanAdd == 1 && s.RoleId == roleId).Any();
                 }
                 else if (permessionsEnum == PermessionsEnum.Edit)
                 {
-                    checkPageId = Context.RolePermession.Where(s => s.PageId == pageId && s.IsDeleted != 1 && s.CanEdit == 1 && s.RoleId == roleId).Any();
+                    hasPermession = Context.RolePermession.Where(s => s.PageId == pageId && s.IsDeleted != 1 && s.CanEdit == 1 && s.RoleId == roleId).Any();
                 }
             }
             catch (Exception ex)
             {
             }
 
-            return checkPageId;
+            return hasPermession;
         }
 
     }

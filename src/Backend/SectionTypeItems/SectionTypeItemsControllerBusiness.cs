@@ -52,16 +52,16 @@ namespace ClientCMS.Business.Backend.SectionTypeItems
 
         public SectionTypeItem GetById(int id)
         {
-            SectionTypeItem sectionTypeItems = null;
+            SectionTypeItem sectionTypeItem = null;
             try
             {
-                sectionTypeItems = Context.SectionTypeItems.Where(s => s.DeletedAt == null && s.Id == id).FirstOrDefault();
+                sectionTypeItem = Context.SectionTypeItems.Where(s => s.DeletedAt == null && s.Id == id).FirstOrDefault();
             }
             catch (Exception ex)
             {
 
             }
-            return sectionTypeItems;
+            return sectionTypeItem;
         }
 
         public bool IsExist(int id)

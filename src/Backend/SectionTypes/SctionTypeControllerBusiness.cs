@@ -18,16 +18,16 @@ namespace ClientCMS.Business.Backend.SectionTypes
 
         public List<Data.Models.POCO.SectionType> GetSectionTypes()
         {
-            List<Data.Models.POCO.SectionType> sectionstype = null;
+            List<Data.Models.POCO.SectionType> sectionTypes = null;
             try
             {
-                sectionstype = Context.SectionTypes.Where(e => e.DeletedAt == null && e.PublishedAt != null).ToList();
+                sectionTypes = Context.SectionTypes.Where(e => e.DeletedAt == null && e.PublishedAt != null).ToList();
             }
             catch (Exception ex)
             {
 
             }
-            return sectionstype;
+            return sectionTypes;
         }
 
         public List<SectionTypeItem> AllSectionType()

@@ -134,7 +134,7 @@ namespace ClientCMS.Business.Backend.Sections
         #region Add
         public bool Add(SectionViewModel sectionViewModel)
         {
-            bool editResult = false;
+            bool addResult = false;
             try
             {
                 Section section = new Section(sectionViewModel);
@@ -183,14 +183,14 @@ namespace ClientCMS.Business.Backend.Sections
                     }
 
                     Context.Sections.Add(section);
-                    editResult = Context.SaveChanges() > 0;
+                    addResult = Context.SaveChanges() > 0;
                 }
             }
             catch (Exception e)
             {
 
             }
-            return editResult;
+            return addResult;
         }
         #endregion
 
@@ -222,17 +222,17 @@ namespace ClientCMS.Business.Backend.Sections
         #region IsExist
         public bool IsExist(int id)
         {
-            bool eseit = false;
+            bool exist = false;
 
             try
             {
-                eseit = Context.Sections.Where(d => d.DeletedAt == null && d.Id == id).Any();
+                exist = Context.Sections.Where(d => d.DeletedAt == null && d.Id == id).Any();
             }
             catch (Exception e)
             {
 
             }
-            return eseit;
+            return exist;
         }
         #endregion
 
