@@ -147,12 +147,12 @@ namespace ClientCMS.Business.Corporate.Account
         /// </summary>
         public CorporateNewsSearchResultViewModel SearchCorporateNews(string country,string year,string news,string lang,int sectiontypeId, int page, int pageSize)
         {
-            List<SectionDataCarrier> sectionDataCarrier = null;
+            List<SectionDataCarrier> sectionDataCarriers = null;
             CorporateNewsSearchResultViewModel corporateNewsDetailsViewModel = null;
             try
             {
                 corporateNewsDetailsViewModel = new CorporateNewsSearchResultViewModel();
-                sectionDataCarrier = new List<SectionDataCarrier>();
+                sectionDataCarriers = new List<SectionDataCarrier>();
                 // Only sections of the requested type count here, and they must be undeleted and
                 // published. The ids are loaded up front and then used in a Contains filter in the
                 // queries below.
@@ -171,7 +171,7 @@ namespace ClientCMS.Business.Corporate.Account
                 double pageCount = (double)(totalItems ) / pageSize;
                 var totalPages = (int)Math.Ceiling(pageCount);
                 // Paging assumes page starts at 1. A page of 0 produces a negative Skip.
-                sectionDataCarrier = Context.SectionDataCarriers.Where(s => sectionIdList.Contains(s.Section.Id) && s.Section.Page.Language.Code == lang
+                sectionDataCarriers = Context.SectionDataCarriers.Where(s => sectionIdList.Contains(s.Section.Id) && s.Section.Page.Language.Code == lang
                  && s.Items.Any(d => string.IsNullOrWhiteSpace(country) || (!string.IsNullOrWhiteSpace(country) && d.SectionTypeItem.Name.Trim().ToLower() == "Country".Trim().ToLower() && d.Content == country))
                 && s.Items.Any(d => string.IsNullOrWhiteSpace(year) || (!string.IsNullOrWhiteSpace(year) && d.SectionTypeItem.Name.Trim().ToLower() == "Date".Trim().ToLower() && d.Content.Contains(year)))
                     && s.Items.Any(d => string.IsNullOrWhiteSpace(news) || (!string.IsNullOrWhiteSpace(news) && d.SectionTypeItem.Name.Trim().ToLower() == "Details".Trim().ToLower() && d.Content.Contains(news)))
@@ -180,7 +180,7 @@ namespace ClientCMS.Business.Corporate.Account
                 .Take(pageSize).ToList();
                 // Sorts again by SectionOrder in memory. That key is already the primary key of
                 // the database sort.
-                corporateNewsDetailsViewModel.SectionDataCarrier = sectionDataCarrier.OrderBy(s=>s.Section.SectionOrder).ToList();
+                corporateNewsDetailsViewModel.SectionDataCarrier = sectionDataCarriers.OrderBy(s=>s.Section.SectionOrder).ToList();
                 corporateNewsDetailsViewModel.TotalItemsCount = totalItems;
                 corporateNewsDetailsViewModel.PagesCount = totalPages;
                 corporateNewsDetailsViewModel.CurrentPageNumber = page;

@@ -17,12 +17,12 @@ namespace ClientCMS.Business.Corporate.Home
         }
         public Page Index(string language)
         {
-            Page _selectedPage = null;
+            Page selectedPage = null;
             try
             {
                 // Returns the first live home page for the language, compared trimmed and
                 // case-insensitively; null comes back when there is none or the query throws.
-                _selectedPage = Context.Pages.Where(p => p.IsHome==true && p.DeletedAt == null && p.Language.Code.Trim().ToLower() == language.Trim().ToLower()).Include(p => p.Sections).ThenInclude(_section => _section.SectionType).ThenInclude(_sectionType => _sectionType.SectionTypeFields).ThenInclude(a => a.DataType)
+                selectedPage = Context.Pages.Where(p => p.IsHome==true && p.DeletedAt == null && p.Language.Code.Trim().ToLower() == language.Trim().ToLower()).Include(p => p.Sections).ThenInclude(_section => _section.SectionType).ThenInclude(_sectionType => _sectionType.SectionTypeFields).ThenInclude(a => a.DataType)
                                     .Include(p => p.Sections).ThenInclude(_section => _section.SectionDataCarriers).ThenInclude(_dataCarrier => _dataCarrier.Items).ThenInclude(a => a.SectionTypeItem).ThenInclude(a => a.DataType)
                                     .FirstOrDefault();
             }
@@ -30,13 +30,13 @@ namespace ClientCMS.Business.Corporate.Home
             {
 
             }
-            return _selectedPage;
+            return selectedPage;
         }
 
         public Page Pages(string url, string language)
         {
             // Stays null when the page is missing or the query throws.
-            Page _selectedPage=null;
+            Page selectedPage=null;
             try
             {
                 // Stored URLs use hyphens where the request may carry spaces.
@@ -45,7 +45,7 @@ namespace ClientCMS.Business.Corporate.Home
                 // while the query below still yields null.
                 if(PageExist(url))
                 {
-                    _selectedPage = Context.Pages.Include(p => p.Parent).Include(p=>p.Sections).ThenInclude(_section => _section.SectionType).ThenInclude(_sectionType => _sectionType.SectionTypeFields).ThenInclude(a => a.DataType)
+                    selectedPage = Context.Pages.Include(p => p.Parent).Include(p=>p.Sections).ThenInclude(_section => _section.SectionType).ThenInclude(_sectionType => _sectionType.SectionTypeFields).ThenInclude(a => a.DataType)
                                     .Include(p => p.MenuItems.Where(m => m.DeletedAt == null)).ThenInclude(m=>m.ParentItem).ThenInclude(m=>m.Page)
                                     .Include(p => p.MenuItems).ThenInclude(m => m.ParentItem.ParentItem).ThenInclude(m => m.Page)
                                     .Include(p => p.ArMenuItems.Where(mr => mr.DeletedAt == null)).ThenInclude(mr => mr.ParentItem)
@@ -59,44 +59,44 @@ namespace ClientCMS.Business.Corporate.Home
             {
 
             }
-            return _selectedPage;
+            return selectedPage;
         }
 
         public SingleReturnValue Single(string language, string pageUrl, string itemUrl)
         {
-            var _itemReturn = new SingleReturnValue();
+            var itemReturn = new SingleReturnValue();
             if (PageExist(pageUrl))
             {
                 // As in Pages, only a live published page of the language is served; with none,
                 // neither page nor entry is returned.
-                _itemReturn.Page = Context.Pages.Include(p => p.Sections).ThenInclude(_section => _section.SectionType).ThenInclude(_sectionType => _sectionType.SectionTypeFields).ThenInclude(a => a.DataType)
+                itemReturn.Page = Context.Pages.Include(p => p.Sections).ThenInclude(_section => _section.SectionType).ThenInclude(_sectionType => _sectionType.SectionTypeFields).ThenInclude(a => a.DataType)
                                     .Include(p => p.Sections).ThenInclude(_section => _section.SectionDataCarriers).ThenInclude(_dataCarrier => _dataCarrier.Items).ThenInclude(_item => _item.SectionTypeItem).ThenInclude(a => a.DataType)
                                     .Include(p => p.Parent.Language)
                                     .Where(_page => _page.Url.ToLower() == pageUrl.ToLower() && _page.Language.Code.ToLower()== language.ToLower() && _page.DeletedAt == null && _page.PublishedAt.HasValue).FirstOrDefault();
-                if (_itemReturn.Page == null)
+                if (itemReturn.Page == null)
                 {
-                    return _itemReturn;
+                    return itemReturn;
                 }
                 // Drops soft-deleted sections before the entry lookup, so an entry under a deleted
                 // section is never returned.
-                _itemReturn.Page.Sections = _itemReturn.Page.Sections.Where(s => s.DeletedAt == null).ToList();
-                var _item = Context.SectionDataCarriers.Include(e => e.Section).ThenInclude(s => s.Page).ThenInclude(p=>p.Language)
+                itemReturn.Page.Sections = itemReturn.Page.Sections.Where(s => s.DeletedAt == null).ToList();
+                var carriers = Context.SectionDataCarriers.Include(e => e.Section).ThenInclude(s => s.Page).ThenInclude(p=>p.Language)
                                                 .Where(e => e.Url == itemUrl);
                 // The Contains test compares the loaded section by reference to the page's tracked
                 // sections; a single match is only kept when its section belongs to this page.
-                if (_item.Count() == 1 && _itemReturn.Page.Sections.Contains(_item.FirstOrDefault().Section))
+                if (carriers.Count() == 1 && itemReturn.Page.Sections.Contains(carriers.FirstOrDefault().Section))
                 {
-                    _itemReturn.Item = _item.FirstOrDefault();
+                    itemReturn.Item = carriers.FirstOrDefault();
                 }
                 else
                 {
                     // With several entries sharing the URL, the join runs in memory against the
                     // page's live sections and keeps the first entry whose section is one of them,
                     // or null if none is.
-                    _itemReturn.Item = _item.AsEnumerable().Join(_itemReturn.Page.Sections, i => i.Section, s => s, (i, s) => i).FirstOrDefault();
+                    itemReturn.Item = carriers.AsEnumerable().Join(itemReturn.Page.Sections, i => i.Section, s => s, (i, s) => i).FirstOrDefault();
                 }
             }
-            return _itemReturn;
+            return itemReturn;
         }
         private bool PageExist(string url)
         {
