@@ -190,7 +190,7 @@ namespace ClientCMS.Business.Backend.Pages
                     page.ThemeFile = pageViewModel.ThemeFile;
                     // Every edit restamps PublishedAt with the current time, or clears it when
                     // unpublished.
-                    page.PublishedAt = pageViewModel.Published ? DateTime.Now : (DateTime?)null;
+                    page.PublishedAt = pageViewModel.Published ? DateTime.Now : null;
 
                     Context.Pages.Update(page);
                     result = Context.SaveChanges() > 0;

@@ -262,7 +262,7 @@ namespace ClientCMS.Business.Backend.Sections
                 section.UseAsHeader = model.UseAsHeader;
                 // Each save while Published is set moves PublishedAt to now; clearing it
                 // unpublishes.
-                section.PublishedAt = model.Published == false ? null : DateTime.Now as DateTime?;
+                section.PublishedAt = model.Published == false ? null : DateTime.Now;
                 if (model.IsWhiteBG)
                 {
                     section.CssClass = "bg-white";

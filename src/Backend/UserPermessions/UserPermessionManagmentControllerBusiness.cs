@@ -47,8 +47,7 @@ namespace ClientCMS.Business.Backend.UserPermessions
                             ExtrePermession = permession.ExteraPermession,
                             User = Context.User.Where(s => s.Id == userPermessionModel.UserId).FirstOrDefault()
                         };
-                        var a = currentUserPermession;
-                        userPermessionList.Add(a);
+                        userPermessionList.Add(currentUserPermession);
                     }
                 }
                 if (userPermessionList != null && userPermessionList.Any())

@@ -161,9 +161,9 @@ namespace ClientCMS.Business.Corporate.Account
                 // This predicate must stay identical to the one in the page query. If they differ,
                 // the total count and the pages will disagree.
                 var totalItems = Context.SectionDataCarriers.Where(s=> sectionIdList.Contains(s.Section.Id) && s.Section.Page.Language.Code == lang
-                && s.Items.Any(d => string.IsNullOrWhiteSpace(country) || (!string.IsNullOrWhiteSpace(country) && d.SectionTypeItem.Name.Trim().ToLower() == "Country".Trim().ToLower() && d.Content == country))
-               && s.Items.Any(d => string.IsNullOrWhiteSpace(year) || (!string.IsNullOrWhiteSpace(year) && d.SectionTypeItem.Name.Trim().ToLower() == "Date".Trim().ToLower() && d.Content.Contains(year)))
-                    && s.Items.Any(d => string.IsNullOrWhiteSpace(news) || (!string.IsNullOrWhiteSpace(news) && d.SectionTypeItem.Name.Trim().ToLower() == "Details".Trim().ToLower() && d.Content.Contains(news)))
+                && s.Items.Any(d => string.IsNullOrWhiteSpace(country) || (!string.IsNullOrWhiteSpace(country) && d.SectionTypeItem.Name.Trim().ToLower() == "country" && d.Content == country))
+               && s.Items.Any(d => string.IsNullOrWhiteSpace(year) || (!string.IsNullOrWhiteSpace(year) && d.SectionTypeItem.Name.Trim().ToLower() == "date" && d.Content.Contains(year)))
+                    && s.Items.Any(d => string.IsNullOrWhiteSpace(news) || (!string.IsNullOrWhiteSpace(news) && d.SectionTypeItem.Name.Trim().ToLower() == "details" && d.Content.Contains(news)))
                 ).Include(s=>s.Section).ThenInclude(d=>d.Page).ThenInclude(a=>a.Language).Count();                
                 // The division is done in double so the ceiling can round up. For example, 23
                 // items at 10 per page gives 2.3, which becomes 3 pages. A pageSize of 0 gives
@@ -172,9 +172,9 @@ namespace ClientCMS.Business.Corporate.Account
                 var totalPages = (int)Math.Ceiling(pageCount);
                 // Paging assumes page starts at 1. A page of 0 produces a negative Skip.
                 sectionDataCarriers = Context.SectionDataCarriers.Where(s => sectionIdList.Contains(s.Section.Id) && s.Section.Page.Language.Code == lang
-                 && s.Items.Any(d => string.IsNullOrWhiteSpace(country) || (!string.IsNullOrWhiteSpace(country) && d.SectionTypeItem.Name.Trim().ToLower() == "Country".Trim().ToLower() && d.Content == country))
-                && s.Items.Any(d => string.IsNullOrWhiteSpace(year) || (!string.IsNullOrWhiteSpace(year) && d.SectionTypeItem.Name.Trim().ToLower() == "Date".Trim().ToLower() && d.Content.Contains(year)))
-                    && s.Items.Any(d => string.IsNullOrWhiteSpace(news) || (!string.IsNullOrWhiteSpace(news) && d.SectionTypeItem.Name.Trim().ToLower() == "Details".Trim().ToLower() && d.Content.Contains(news)))
+                 && s.Items.Any(d => string.IsNullOrWhiteSpace(country) || (!string.IsNullOrWhiteSpace(country) && d.SectionTypeItem.Name.Trim().ToLower() == "country" && d.Content == country))
+                && s.Items.Any(d => string.IsNullOrWhiteSpace(year) || (!string.IsNullOrWhiteSpace(year) && d.SectionTypeItem.Name.Trim().ToLower() == "date" && d.Content.Contains(year)))
+                    && s.Items.Any(d => string.IsNullOrWhiteSpace(news) || (!string.IsNullOrWhiteSpace(news) && d.SectionTypeItem.Name.Trim().ToLower() == "details" && d.Content.Contains(news)))
                 ).Include(s => s.Items).ThenInclude(s => s.SectionTypeItem).Include(s => s.Section).ThenInclude(d => d.Page).ThenInclude(a => a.Language).OrderBy(s => s.Section.SectionOrder).ThenBy(a => a.Order)
                 .Skip(pageSize * (page - 1))
                 .Take(pageSize).ToList();
